@@ -1,0 +1,100 @@
+using System;
+using System.EnterpriseServices;
+using de.ZentaVia.DALUtil;
+
+namespace de.ZalmeZo.DAL
+{
+	public class DAL_TestInit
+	{
+		[AutoComplete]
+		public void PlaetzeZuruecksetzen() 
+		{
+			// 250 matches the seat count Init gives each new flight.
+			SQLUtil.Execute("UPDATE Fl_Fluege SET FL_FreiePlaetze = 250");
+		}
+
+		[AutoComplete]
+		public void PlaetzeZufaellig() 
+		{
+			// One random value from 0 to 249 is drawn and set on every flight alike, not per
+			// flight.
+			long ret=SQLUtil.Execute("UPDATE Fl_Fluege SET FL_FreiePlaetze = " +
+				Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(250)));	
+			Console.WriteLine("Rows Affected: "+ret);
+			
+		}
+		
+		[AutoComplete]
+		public void InitPassagiere() 
+		{
+			string[] Nachnamen={"Müller", "Meier", "Schulze", "Hirsch", "Kohl", "Schröder", "Merkel",
+								 "Fischer", "Westerwelle", "Gysi"};
+			string[] Vornamen={"Max", "Hans", "Helmut", "Gerhard", "Angela", 
+								  "Joschka", "Guido", "Gregor"};
+			
+			Console.WriteLine ("Passagiere werden initialisiert...");
+			Console.WriteLine ("Anzahl Passagiere vorher: " +DBUtil.Count("Select * from PS_Passagier"));
+			
+			// 8 first names times 10 last names give 80 passengers numbered 1000 to 1079.
+			int nr=1000;
+			foreach (string vorname in Vornamen) 
+			{
+				foreach (string nachname in Nachnamen) 
+				{
+					// Random is seeded from the current millisecond, so calls within the same
+					// millisecond give the same offset, up to 4999 minutes.
+					DateTime statusSeit =DateTime.Now.AddMinutes(Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(5000)));
+					Passagier_DataManager.Anlegen(nr, vorname, nachname, "DE", 1, statusSeit);
+					Console.WriteLine (nr+": "+ vorname+ " "+ nachname);
+					nr++;
+				}
+			}
+			
+			Console.WriteLine ("Anzahl Passagiere nacher: "+DBUtil.Count("Select * from PS_Passagier"));
+		}
+		
+		[AutoComplete]
+		public void Init() 
+		{
+			string[] Orte={"Berlin", "Frankfurt", "München", "Hamburg", "Köln/Bonn","Rom","London", "Paris", "Mailand",
+							  "Prag", "Moskau", "New York", "Seattle", "Essen/Mülheim", "Kapstadt", "Madrid"};
+		
+			Console.WriteLine ("Tabelle FL_Fluege wird initialisiert...");
+			Console.WriteLine ("Anzahl Flüge vorher: " +DBUtil.Count("Select * from Fl_Fluege"));
+
+			// 16 places give 256 ordered pairs numbered 100 to 355. Same-place pairs still use up
+			// a number, so 240 flights are created.
+			int flugnr = 100;
+			foreach (string ort1 in Orte) 
+			{
+				foreach (string ort2 in Orte) 
+				{
+					// Any exception is swallowed so the remaining pairs are still tried, and its
+					// number is still used up.
+					try
+					{
+						if (ort1 != ort2) 
+						{
+							// Flug anlegen
+							DateTime eingerichtetAm =DateTime.Now.AddMinutes(Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(5000)));
+							Flug_DataManager.Insert(ort1, ort2, true, 250, 
+								Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(200)),
+								eingerichtetAm,
+								DateTime.Now,
+								flugnr);
+							Console.WriteLine (flugnr+": "+ort1 +"->"+ort2);
+							Console.WriteLine ("Anzahl Flüge nun: " +DBUtil.Count("Select * from Fl_Fluege"));
+							ContextUtil.SetComplete();
+						}
+					}
+					catch 
+					{}
+					flugnr++;
+				}
+				
+				Console.WriteLine ("Anzahl Flüge nacher: " +DBUtil.Count("Select * from Fl_Fluege"));
+			}
+			
+		}
+	}
+}

@@ -1,0 +1,128 @@
+using System;
+using System.Transactions;
+using System.Data.SqlClient;
+using System.Data;
+using de.ZentaVia.DALUtil;
+
+namespace de.ZalmeZo.DAL
+{
+	public class Passagier_DataManager_ST
+	{
+		private const string CONN_MSSQL = "Integrated Security=SSPI;Persist Security Info=False;Initial Catalog=BrivaTo;Data Source=.\\sqlexpress";
+		private const string CONN_ACCESS = @"Provider='Microsoft.Jet.OLEDB.4.0';Data Source='h:\www\Datenbanken\BrivaTo.mdb'";
+
+		public Passagier_DataManager_ST() 
+		{
+			DBUtil.SetDatabase(DBUtil.Providers.SQLServer7,  DBConfig.CONN_MSSQL);
+		}
+
+		/// <summary>
+		/// Complete runs only when Buche returns normally; a scope disposed without it rolls back
+		/// both writes.
+		/// </summary>
+		public long Buchung(long PS_ID, long FL_ID)
+		{
+			TransactionScope ts = new TransactionScope();
+			long freiePlaetze = 0;
+			freiePlaetze = Buche(PS_ID, FL_ID);
+			ts.Complete();
+			ts.Dispose();
+			return freiePlaetze;
+		}
+
+		/// <summary>
+		/// The using block disposes the scope even when Buche throws, and an incomplete scope rolls
+		/// back.
+		/// </summary>
+		public long Buchung2(long PS_ID, long FL_ID)
+		{
+			using (TransactionScope ts = new TransactionScope())
+			{
+				long freiePlaetze = 0;
+				freiePlaetze = Buche(PS_ID, FL_ID);
+				ts.Complete();
+				return freiePlaetze;
+			}
+		}
+
+		/// <summary>
+		/// All flights share one scope: one failure skips Complete and undoes every booking made
+		/// earlier in the loop. An empty array completes with no writes.
+		/// </summary>
+		public void MehrfachBuchung(long PS_ID, long[] FL_IDs) 
+		{
+			TransactionScope ts = new TransactionScope();
+			try 
+			{
+				foreach (long FL_ID in FL_IDs) 
+				{
+					Buche(PS_ID, FL_ID);
+				}
+				ts.Complete();
+			}
+			finally 
+			{
+				if (ts != null) ts.Dispose();
+			}
+		}
+		
+		/// <summary>
+		/// Throws if the flight is missing or has no free seat; otherwise returns the seats left
+		/// after this booking, e.g. 12 becomes 11.
+		/// </summary>
+		private long Buche(long PS_ID, long FL_ID) 
+		{			
+			// Buchen
+			string connSel ="Select * From FL_Fluege where FL_Flugnr="
+				+FL_ID;
+			string connIns="INSERT INTO GF_GebuchteFluege " 
+				+ "([GF_PS_ID], [GF_FL_FlugNr], [GF_Preis], [GF_Klasse]) "
+				+ "VALUES (" + PS_ID+ "," + FL_ID + ", 0, 'F')";
+			DataSet ds=DBUtil.GetDataSet(connSel);
+			
+			if (ds.Tables[0].Rows.Count == 0)
+				throw new ApplicationException("Flug nicht vorhanden: "+FL_ID);
+						
+			long nFreiePlaetze = Convert.ToInt32(ds.Tables[0].Rows[0]["FL_FreiePlaetze"]);
+
+			if (nFreiePlaetze == 0)
+				throw new ApplicationException("Keine Plätze vorhanden für Flug " + FL_ID);
+
+			nFreiePlaetze--;
+			ds.Tables[0].Rows[0]["FL_FreiePlaetze"]=nFreiePlaetze;
+
+			try 
+			{
+				DBUtil.UpdateDS(ds, connSel);
+			} 
+			catch 
+			{
+				throw new ApplicationException("Platzreduzierung nicht erfolgreich. Flug="+FL_ID);
+			}
+
+			try 
+			{
+				DBUtil.Execute(connIns);
+			} 
+			catch (Exception ex) 
+			{
+				throw new ApplicationException("Fehler beim Buchen für Flug " + FL_ID, ex);
+			}
+
+			return nFreiePlaetze;
+		}
+
+		public long AlleBuchungenLoeschen(long PS_ID) 
+		{
+			string conn = "Delete from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
+			return SQLUtil.Execute(conn);		
+		}
+
+		public SqlDataReader AlleBuchungen(long PS_ID)
+		{	
+			string conn = "Select * from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
+			return SQLUtil.GetReader(conn);
+		}
+
+	}
+}
