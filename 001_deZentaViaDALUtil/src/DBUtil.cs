@@ -40,7 +40,7 @@ namespace de.ZentaVia.DALUtil
         /// One connection shared by every caller in the process. Methods that close it leave it
         /// reusable, because GetConnection reopens it when it is closed.
         /// </summary>
-        static DbConnection AktiveConnection = null;
+        internal static DbConnection AktiveConnection = null;
 
         public static DbConnection GetConnection()
         {
@@ -214,13 +214,17 @@ namespace de.ZentaVia.DALUtil
         {
             string SQLDelete;
 
-            string[] parts = (table ?? "").Split('.');
-            for (int i = 0; i < parts.Length; i++)
-                parts[i] = "[" + parts[i].Trim().TrimStart('[').TrimEnd(']').Replace("]", "]]") + "]";
-
-            SQLDelete = "delete from " + string.Join(".", parts);
+            SQLDelete = "delete from " + QuoteName(table);
 
             return Execute(SQLDelete);
+        }
+
+        internal static string QuoteName(string name)
+        {
+            string[] parts = (name ?? "").Split('.');
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = "[" + parts[i].Trim().TrimStart('[').TrimEnd(']').Replace("]", "]]") + "]";
+            return string.Join(".", parts);
         }
 
 

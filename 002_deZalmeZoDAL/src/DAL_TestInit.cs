@@ -24,6 +24,33 @@ namespace de.ZalmeZo.DAL
 			
 		}
 		
+		/// <summary>
+		/// Like PlaetzeZufaellig(), one random value for every flight, here from Mindestwert to 249.
+		/// </summary>
+		[AutoComplete]
+		public void PlaetzeZufaellig(byte Mindestwert) 
+		{
+			long ret=DBParameter.Execute("UPDATE Fl_Fluege SET FL_FreiePlaetze = @p0",
+				new System.Random(System.DateTime.Now.Millisecond).Next(Mindestwert, 250));
+			Console.WriteLine("Rows Affected: "+ret);
+		}
+
+		/// <summary>
+		/// The connection string of DBUtil's shared connection.
+		/// </summary>
+		public string ConnectionString()
+		{
+			return DBConfig.CurrentConnString;
+		}
+
+		/// <summary>
+		/// The state of DBUtil's shared connection; Closed before it is first created.
+		/// </summary>
+		public System.Data.ConnectionState ConnectionState()
+		{
+			return DBUtil.AktiveConnection == null ? System.Data.ConnectionState.Closed : DBUtil.AktiveConnection.State;
+		}
+
 		[AutoComplete]
 		public void InitPassagiere() 
 		{

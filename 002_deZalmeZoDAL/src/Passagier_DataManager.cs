@@ -22,7 +22,7 @@ namespace de.ZalmeZo.DAL
 	{
 		public Passagier_DataManager() 
 		{
-			DBUtil.SetDatabase(DBUtil.Providers.SQLServer7,  DBConfig.CONN_MSSQL);
+			DBUtil.SetDatabase(DBUtil.Providers.MSSQL,  DBConfig.CONN_MSSQL);
 		}
 
 		public Passagier_DataManager(string x) 

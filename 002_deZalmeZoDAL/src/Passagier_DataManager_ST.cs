@@ -13,7 +13,7 @@ namespace de.ZalmeZo.DAL
 
 		public Passagier_DataManager_ST() 
 		{
-			DBUtil.SetDatabase(DBUtil.Providers.SQLServer7,  DBConfig.CONN_MSSQL);
+			DBUtil.SetDatabase(DBUtil.Providers.MSSQL,  DBConfig.CONN_MSSQL);
 		}
 
 		/// <summary>
@@ -28,6 +28,46 @@ namespace de.ZalmeZo.DAL
 			ts.Complete();
 			ts.Dispose();
 			return freiePlaetze;
+		}
+
+		/// <summary>
+		/// Books like Buchung2 and stores the business layer's Buchungscode on the booking.
+		/// </summary>
+		public long Buchung(long Buchungscode, long PS_ID, long FL_ID)
+		{
+			using (TransactionScope ts = new TransactionScope())
+			{
+				long freiePlaetze = Buche(PS_ID, FL_ID);
+				SetzeBuchungscode(Buchungscode, PS_ID, FL_ID);
+				ts.Complete();
+				return freiePlaetze;
+			}
+		}
+
+		/// <summary>
+		/// Books like MehrfachBuchung, every flight under the one Buchungscode.
+		/// </summary>
+		public static void MehrfachBuchung(long Buchungscode, long PS_ID, long[] FL_IDs)
+		{
+			Passagier_DataManager_ST dm = new Passagier_DataManager_ST();
+			using (TransactionScope ts = new TransactionScope())
+			{
+				foreach (long FL_ID in FL_IDs)
+				{
+					dm.Buche(PS_ID, FL_ID);
+					SetzeBuchungscode(Buchungscode, PS_ID, FL_ID);
+				}
+				ts.Complete();
+			}
+		}
+
+		/// <summary>
+		/// A passenger books a flight once, so passenger and flight find the row Buche wrote.
+		/// </summary>
+		private static void SetzeBuchungscode(long Buchungscode, long PS_ID, long FL_ID)
+		{
+			DBParameter.Execute("Update GF_GebuchteFluege set GF_Buchungscode = @p0 "
+				+ "where GF_PS_ID = @p1 and GF_FL_FlugNr = @p2", Buchungscode, PS_ID, FL_ID);
 		}
 
 		/// <summary>
@@ -112,7 +152,7 @@ namespace de.ZalmeZo.DAL
 			return nFreiePlaetze;
 		}
 
-		public long AlleBuchungenLoeschen(long PS_ID) 
+		public static long AlleBuchungenLoeschen(long PS_ID) 
 		{
 			string conn = "Delete from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
 			return SQLUtil.Execute(conn);		
@@ -122,6 +162,49 @@ namespace de.ZalmeZo.DAL
 		{	
 			string conn = "Select * from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
 			return SQLUtil.GetReader(conn);
+		}
+
+		public static long AlleBuchungenLoeschen()
+		{
+			return DBParameter.Execute("Delete from GF_GebuchteFluege");
+		}
+
+		public static long BuchungenLoeschen(long Buchungscode)
+		{
+			return DBParameter.Execute("Delete from GF_GebuchteFluege where GF_Buchungscode = @p0", Buchungscode);
+		}
+
+		public static DataTable AlleBuchungen_DataTable(long PS_ID)
+		{
+			return DBParameter.GetDataSet("Select * from GF_GebuchteFluege where GF_PS_ID = @p0", PS_ID).Tables[0];
+		}
+
+		public static DataTable AlleBuchungenMitCode_DataTable(long Buchungscode)
+		{
+			return DBParameter.GetDataSet("Select * from GF_GebuchteFluege where GF_Buchungscode = @p0", Buchungscode).Tables[0];
+		}
+
+		public static int CountBuchungen()
+		{
+			return DBParameter.Count("Select count(*) from GF_GebuchteFluege");
+		}
+
+		/// <summary>
+		/// Throws when the passenger does not exist, as DBUtil.GetDataRow does.
+		/// </summary>
+		public static DataRow HolePassagier(long PS_ID)
+		{
+			return DBParameter.GetDataSet("Select * from AllePassagiere where PS_ID = @p0", PS_ID).Tables[0].Rows[0];
+		}
+
+		public static DataTable AllePassagiere()
+		{
+			return DBUtil.GetDataTable("Select * from AllePassagiere order by PS_ID");
+		}
+
+		public static int CountPassagiere()
+		{
+			return DBParameter.Count("Select count(*) from PS_Passagier");
 		}
 
 	}

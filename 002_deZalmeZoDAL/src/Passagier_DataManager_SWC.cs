@@ -13,7 +13,7 @@ namespace de.ZalmeZo.DAL
 
 		public Passagier_DataManager_SWC() 
 		{
-			DBUtil.SetDatabase(DBUtil.Providers.SQLServer7,  DBConfig.CONN_MSSQL);
+			DBUtil.SetDatabase(DBUtil.Providers.MSSQL,  DBConfig.CONN_MSSQL);
 		}
 
 		/// <summary>

@@ -12,7 +12,7 @@ namespace de.ZalmeZo
 		#region Anlegemethoden
 		public static void NeuerPassagier(long Personalausweisnummer, string Vorname, string Nachname, string Land, byte Kundenstatus, DateTime KundenstatusSeit)
 		{
-			DAL.Passagier_DataManager_ST.Anlegen(Personalausweisnummer, Vorname, Nachname, Land, Kundenstatus, KundenstatusSeit) ;
+			DAL.Passagier_DataManager.Anlegen(Personalausweisnummer, Vorname, Nachname, Land, Kundenstatus, KundenstatusSeit) ;
 		}
 
 		/// <summary>
@@ -26,7 +26,7 @@ namespace de.ZalmeZo
 		#region Getter
 		public static long HolePassagierNummer(string Vorname, string Nachname)
 		{
-			return DAL.Passagier_DataManager_ST.HolePassagierNummer(Vorname, Nachname);
+			return DAL.Passagier_DataManager.HolePassagierNummer(Vorname, Nachname);
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace de.ZalmeZo
 		{
 			string Vorname = Name.Split(' ')[0];
 			string Nachname = Name.Split(' ')[1];
-			return DAL.Passagier_DataManager_ST.HolePassagierNummer(Vorname, Nachname);
+			return DAL.Passagier_DataManager.HolePassagierNummer(Vorname, Nachname);
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.EnterpriseServices;
-using System.EnterpriseServices.CompensatingResourceManager;
 using System.Runtime.CompilerServices;
 using System.Threading;
 

@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using de.ZentaVia.DALUtil;
+
+namespace de.ZalmeZo.DAL
+{
+	/// <summary>
+	/// DBUtil calls with the values as parameters @p0, @p1, ... in the order given. They run on
+	/// DBUtil's shared connection and close it again, as DBUtil.GetDataSet and DBUtil.Execute do.
+	/// </summary>
+	internal class DBParameter
+	{
+		private static DbCommand Command(string SQL, object[] Werte)
+		{
+			DbCommand cmd = DBUtil.GetCommand(SQL, DBUtil.GetConnection());
+			for (int i = 0; i < Werte.Length; i++)
+			{
+				DbParameter p = cmd.CreateParameter();
+				p.ParameterName = "@p" + i;
+				p.Value = Werte[i];
+				cmd.Parameters.Add(p);
+			}
+			return cmd;
+		}
+
+		public static DataSet GetDataSet(string SQL, params object[] Werte)
+		{
+			DbCommand cmd = Command(SQL, Werte);
+			DataSet ds = new DataSet();
+			DBUtil.GetAdapter(cmd, cmd.Connection).Fill(ds);
+			cmd.Connection.Close();
+			return ds;
+		}
+
+		public static long Execute(string SQL, params object[] Werte)
+		{
+			DbCommand cmd = Command(SQL, Werte);
+			long i = cmd.ExecuteNonQuery();
+			cmd.Connection.Close();
+			return i;
+		}
+
+		public static int Count(string SQL, params object[] Werte)
+		{
+			DbCommand cmd = Command(SQL, Werte);
+			object o = cmd.ExecuteScalar();
+			cmd.Connection.Close();
+			return Convert.ToInt32(o);
+		}
+	}
+}
