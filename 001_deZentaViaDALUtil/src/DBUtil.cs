@@ -262,9 +262,13 @@ namespace de.ZentaVia.DALUtil
 
 
         #region NoURG
+        /// <summary>
+        /// The value of column Spalte in the reader's current row; null for DBNull.
+        /// </summary>
         public static Object GetValue(IDataReader dr, string Spalte)
         {
-            return null;
+            Object o = dr[Spalte];
+            return o == DBNull.Value ? null : o;
         }
         #endregion
     }

@@ -123,7 +123,7 @@ namespace  de.ZalmeZo
         public static FlugMenge HoleAlle(int Anzahl, int Start) {
             // An Anzahl of -1 turns paging off and returns all flights.
             if (Anzahl == -1) return FlugBLManager.HoleAlle();
-            DataTable dt = Flug_DataManager.AlleFluege_DS(Start, Anzahl).Tables[0];
+            DataTable dt = Flug_DataManager.AlleFluege_DS(Start, Start + Anzahl).Tables[0];
             FlugMenge fm_rueck = new FlugMenge();
             foreach (DataRow dr in dt.Rows) {
                 Flug f = ORM_Flug.MapRow(dr);

@@ -30,7 +30,7 @@ namespace de.ZalmeZo
 		[NonSerialized]
 		private MitarbeiterSystem.Pilot pilot;		// kann nicht serialisiert werden, darum lassen wir es weg
 
-		private ObjektStatus Status= ObjektStatus.neu;
+		internal ObjektStatus Status= ObjektStatus.neu;
 		private DateTime _Datum=DateTime.Now;	// Datum  und Uhrzeit sprechen für sich
 		private int MitarbeiterNr=0;	// referenzielle Integrität, Fremdschlüssel auf Pilot
 		#endregion
@@ -51,6 +51,7 @@ namespace de.ZalmeZo
 			// An empty or DBNull seat count reaches Convert.ToInt64 as an empty string and throws.
 			this.Plaetze= Convert.ToInt64(dr["fl_Plaetze"].ToString() ?? "0");
 			this.Nichtraucherflug= Convert.ToBoolean(dr["fl_nichtraucherflug"]);
+			this.Status= ObjektStatus.alt;
 		}
 
 		public Flug() {}
@@ -93,8 +94,8 @@ namespace de.ZalmeZo
 
 		public void Save()						// Objekt meldet sich beim den DAL-Manager wie die meisten anderen auch
 		{
-			// Only objects in status alt are written; new ones are skipped. Status starts at neu
-			// and nothing shown here changes it.
+			// Only objects in status alt, read from the database, are written; new ones are
+			// skipped.
 			if (this.Status==ObjektStatus.alt)
 				FlugBLManager.SpeichereFlug(this);
 			else

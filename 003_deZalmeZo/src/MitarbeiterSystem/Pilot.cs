@@ -52,10 +52,11 @@ namespace de.ZalmeZo.MitarbeiterSystem
 		}		// real simple
 
 		/// <summary>
-		/// Does nothing; the flight is not stored.
+		/// The flight becomes the pilot's AktuellerFlug.
 		/// </summary>
 		public void FlugZuweisen(Flug Flug)
 		{
+			this.AktuellerFlug = Flug;
 		}	
 	}		//Pilot
 

@@ -23,6 +23,7 @@ namespace de.ZalmeZo.ORM
             f.Plaetze = Convert.ToInt64(dr["fl_Plaetze"]);
             f.FreiePlaetze = Convert.ToInt64(dr["fl_FreiePlaetze"]);
             f.Datum = Convert.ToDateTime(dr["Fl_Datum"]);
+            f.Status = ObjektStatus.alt;
             return f;
         }		//ORM_Flug.MapRow
 
@@ -40,6 +41,7 @@ namespace de.ZalmeZo.ORM
             f.Plaetze = Convert.ToInt64(dr["fl_Plaetze"]);
             f.FreiePlaetze = Convert.ToInt64(dr["fl_FreiePlaetze"]);
             f.Datum = Convert.ToDateTime(dr["Fl_Datum"]);
+            f.Status = ObjektStatus.alt;
             // The reader is closed after one row, so this maps a single record and the reader
             // cannot be reused.
             dr.Close();
