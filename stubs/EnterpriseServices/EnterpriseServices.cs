@@ -74,14 +74,11 @@ namespace System.EnterpriseServices
 		private static readonly Guid applicationId = Guid.NewGuid();
 		private static readonly Guid applicationInstanceId = Guid.NewGuid();
 
-		private static ServiceDomain.Context Aktuell
+		private static ServiceDomain.Context Kontext()
 		{
-			get
-			{
-				if (ServiceDomain.Current == null)
-					throw new COMException("Kein COM+-Kontext vorhanden", CONTEXT_E_NOCONTEXT);
-				return ServiceDomain.Current;
-			}
+			if (ServiceDomain.Current == null)
+				throw new COMException("Kein COM+-Kontext vorhanden", CONTEXT_E_NOCONTEXT);
+			return ServiceDomain.Current;
 		}
 
 		public static bool IsInTransaction
@@ -91,22 +88,22 @@ namespace System.EnterpriseServices
 
 		public static Guid TransactionId
 		{
-			get { return Aktuell.TransactionId; }
+			get { return Kontext().TransactionId; }
 		}
 
 		public static Guid ContextId
 		{
-			get { return Aktuell.ContextId; }
+			get { return Kontext().ContextId; }
 		}
 
 		public static Guid ApplicationId
 		{
-			get { return Aktuell != null ? applicationId : Guid.Empty; }
+			get { Kontext(); return applicationId; }
 		}
 
 		public static Guid ApplicationInstanceId
 		{
-			get { return Aktuell != null ? applicationInstanceId : Guid.Empty; }
+			get { Kontext(); return applicationInstanceId; }
 		}
 
 		public static void SetComplete()
