@@ -166,7 +166,7 @@ namespace de.ZalmeZo.DAL
 
 		public static long AlleBuchungenLoeschen()
 		{
-			return DBParameter.Execute("Delete from GF_GebuchteFluege");
+			return DBUtil.Execute("Delete from GF_GebuchteFluege");
 		}
 
 		public static long BuchungenLoeschen(long Buchungscode)

@@ -44,9 +44,9 @@ sealed class Datenbank
 			_ => Convert.ToDouble(v, CultureInfo.InvariantCulture) != 0 ? 1L : 0L,
 		});
 		if (neu && schema != null)
-			foreach (string batch in Regex.Split(File.ReadAllText(schema), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
-				if (Umschreiben(batch).Trim().Length > 0)
-					Befehl(Umschreiben(batch)).ExecuteNonQuery();
+			foreach (string batch in Regex.Split(File.ReadAllText(schema), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase)
+				.Select(Umschreiben).Where(b => b.Trim().Length > 0))
+				Befehl(batch).ExecuteNonQuery();
 		Normalisierung();
 	}
 
