@@ -36,7 +36,7 @@ namespace BrivaTo.Tests
 		{
 			long pid = MaxMueller;
 			Buchung einzeln = Buchung_BLManager.Buchen(pid, 101);
-			Assert.Equal(Convert.ToInt64("101" + pid.ToString("0000")), einzeln.Buchungscode);
+			Assert.Equal(Convert.ToInt64("101" + pid.ToString("0000000000")), einzeln.Buchungscode);
 			Assert.Equal(249, FreiePlaetze(101));
 
 			long code = Buchung_BLManager.Buchen(new long[] { 102, 103 }, pid);

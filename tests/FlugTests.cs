@@ -112,10 +112,17 @@ namespace BrivaTo.Tests
 			gelesen.Save();
 			Assert.Equal("Paris-Orly", FlugBLManager.HoleFlug(107).ZielOrt);
 
-			Flug ausZeile = new Flug(DBUtil.GetDataRow("select * from Fl_Fluege where Fl_FlugNr = 107"));
+			DataRow zeile = DBUtil.GetDataRow("select * from Fl_Fluege where Fl_FlugNr = 107");
+			Flug ausZeile = new Flug(zeile);
 			ausZeile.ZielOrt = "Paris";
 			ausZeile.Save();
 			Assert.Equal("Paris", FlugBLManager.HoleFlug(107).ZielOrt);
+
+			zeile["Fl_Zielort"] = DBNull.Value;
+			zeile["Fl_Plaetze"] = DBNull.Value;
+			Flug ohneAngaben = new Flug(zeile);
+			Assert.Equal("n/a", ohneAngaben.ZielOrt);
+			Assert.Equal(0, ohneAngaben.Plaetze);
 
 			new Flug(108, "Berlin", "Nirgendwo").Save();
 			Assert.Equal("Mailand", FlugBLManager.HoleFlug(108).ZielOrt);

@@ -37,10 +37,13 @@ namespace BrivaTo.Tests
 			Assert.Throws<ArgumentException>(() => p.Buchen(flug));
 
 			Buchung buchung = new Buchung(flug, p);
-			Assert.Equal(70020042, buchung.Buchungscode);
-			Assert.Equal("Gebucht ist der Flug 7002 am " + flug.Datum + " von Berlin nach Rom über 1 Teilstrecken mit Buchungscode 70020042!",
+			Assert.Equal(70020000000042, buchung.Buchungscode);
+			Assert.Equal("Gebucht ist der Flug 7002 am " + flug.Datum + " von Berlin nach Rom über 1 Teilstrecken mit Buchungscode 70020000000042!",
 				buchung.DetailInfo);
-			Assert.Equal("70020042: von Berlin nach Rom\n", new BuchungsMenge { buchung }.ToString());
+			Assert.Equal("70020000000042: von Berlin nach Rom\n", new BuchungsMenge { buchung }.ToString());
+			// Flight 1001 with passenger 2345 and flight 100 with passenger 12345 are two bookings.
+			Assert.NotEqual(new Buchung(new Flug { FlugNr = 1001 }, new Passagier(2345)).Buchungscode,
+				new Buchung(new Flug { FlugNr = 100 }, new Passagier(12345)).Buchungscode);
 			Assert.Equal("keine", new BuchungsMenge().ToString());
 		}
 
@@ -68,7 +71,7 @@ namespace BrivaTo.Tests
 				ereignisse.Clear();
 				Assert.Throws<PassagierNichtAufFlugGebucht>(() => p.CheckIn(7004));
 				Assert.Equal(new[] { "Start" }, ereignisse);
-				Assert.Same(anderer, p.AktuellerFlug);
+				Assert.Null(p.AktuellerFlug);
 
 				p.Arrive();
 				fertig.Reset();

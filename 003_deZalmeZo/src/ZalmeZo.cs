@@ -44,12 +44,10 @@ namespace de.ZalmeZo
 		public Flug(System.Data.DataRow dr)
 		{
 			this.FlugNr=Convert.ToInt64(dr["fl_flugnr"]);
-			// ToString never returns null, so the "n/a" fallback is never taken; a DBNull column
-			// yields an empty string.
-			this.AbflugOrt= dr["fl_AbflugOrt"].ToString() ?? "n/a";
-			this.ZielOrt= dr["fl_ZielOrt"].ToString() ?? "n/a";
-			// An empty or DBNull seat count reaches Convert.ToInt64 as an empty string and throws.
-			this.Plaetze= Convert.ToInt64(dr["fl_Plaetze"].ToString() ?? "0");
+			// A DBNull column falls back to "n/a" for the places and to 0 for the seats.
+			this.AbflugOrt= dr["fl_AbflugOrt"] as string ?? "n/a";
+			this.ZielOrt= dr["fl_ZielOrt"] as string ?? "n/a";
+			this.Plaetze= Convert.ToInt64(dr.IsNull("fl_Plaetze") ? "0" : dr["fl_Plaetze"].ToString());
 			this.Nichtraucherflug= Convert.ToBoolean(dr["fl_nichtraucherflug"]);
 			this.Status= ObjektStatus.alt;
 		}

@@ -44,10 +44,10 @@ namespace de.ZalmeZo.PassagierSystem
 		private void GeneriereBuchungscode( long FlugNr, long PassagierNummer )
 		{
 			// The code is the flight number padded to at least three digits followed by the
-			// passenger number padded to at least four, read as one number: flight 12 and
-			// passenger 345 give "012"+"0345", so 120345. Padding only sets a minimum width, so
-			// wider numbers lengthen the code and it is not unique in general.
-			Buchungscode= Convert.ToInt64( FlugNr.ToString("000") + PassagierNummer.ToString("0000"));	
+			// passenger number padded to ten, the width of any passenger id, read as one number:
+			// flight 12 and passenger 345 give "012"+"0000000345", so 120000000345. The fixed
+			// width keeps the codes of two flight/passenger pairs apart.
+			Buchungscode= Convert.ToInt64( FlugNr.ToString("000") + PassagierNummer.ToString("0000000000"));	
 		}		//GenerieBuchungscode
 
 		#region public Properties

@@ -129,9 +129,9 @@ namespace de.ZalmeZo.PassagierSystem
 		}		//Arrive
 
 		/// <summary>
-		/// Order: start event, set the current flight, check the booking, end event. The current
-		/// flight is set before the booking check, so it stays set even when the check throws, and
-		/// the end event then never fires.
+		/// Order: start event, look up the flight, check the booking, set the current flight, end
+		/// event. When the check throws, the current flight stays as it was and the end event never
+		/// fires.
 		/// </summary>
 		public Flug CheckIn( long Flugnummer )
 		{
@@ -142,7 +142,7 @@ namespace de.ZalmeZo.PassagierSystem
 
 			// Throws KeyNotFoundException if the flight is missing from the static registry,
 			// before the booking check runs.
-			_AktuellerFlug= Flug.Fluege[Flugnummer];
+			Flug flug= Flug.Fluege[Flugnummer];
 
 			// The pauses make check-in take at least a second, which is why an asynchronous
 			// variant exists.
@@ -152,6 +152,7 @@ namespace de.ZalmeZo.PassagierSystem
 			{
 				throw new PassagierNichtAufFlugGebucht(PID + "/" +Flugnummer);		// Die Ausnahme wird von System.Exception abgeleitet... und durch eigene ergänzt..
 			}
+			_AktuellerFlug= flug;
 
 			Thread.Sleep(500);
 
