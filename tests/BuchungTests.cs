@@ -73,6 +73,8 @@ namespace BrivaTo.Tests
 			long pid = MaxMueller;
 			var unbekannt = Assert.Throws<ApplicationException>(() => new Passagier_DataManager_ST().Buchung(1, pid, 9999));
 			Assert.Equal("Flug nicht vorhanden: 9999", unbekannt.Message);
+			Assert.Throws<ApplicationException>(() => new Passagier_DataManager_ST().Buchung(pid, 9999));
+			Assert.Null(System.Transactions.Transaction.Current);
 			Assert.ThrowsAny<Exception>(() => Buchung_BLManager.Buchen(pid, 9999));
 
 			DBUtil.Execute("update Fl_Fluege set FL_FreiePlaetze = 0 where Fl_FlugNr = 110");
@@ -109,7 +111,7 @@ namespace BrivaTo.Tests
 				using (var dr = dm.AlleBuchungen(pid))
 					while (dr.Read()) fluege.Add(Convert.ToInt64(dr["GF_FL_FlugNr"]));
 				Assert.Equal(new long[] { 120, 121, 950 }, fluege.OrderBy(n => n));
-				Assert.Equal(18, FreiePlaetze(950));
+				Assert.Equal(19, FreiePlaetze(950));
 				Assert.Equal(3, dm.AlleBuchungenLoeschen(pid));
 			}
 			finally
@@ -133,7 +135,12 @@ namespace BrivaTo.Tests
 			Assert.Throws<ApplicationException>(() => dm.Buchung(pid, 9999));
 			Assert.False(ContextUtil.IsInTransaction);
 
-			dm.MehrfachBuchung(pid, new long[] { 123 });
+			using (var mitschrift = new Mitschrift())
+			{
+				dm.MehrfachBuchung(pid, new long[] { 123 });
+				Assert.Contains(mitschrift.Zeilen, z => z.Contains("FL_Flugnr=123 in Transaktion "));
+			}
+			Assert.False(ContextUtil.IsInTransaction);
 			using (var dr = dm.AlleBuchungen(pid))
 			{
 				Assert.True(dr.Read() && dr.Read());

@@ -145,7 +145,8 @@ namespace de.ZalmeZo.DAL
 			if (ds.Tables[0].Rows.Count == 0)
 				throw new ApplicationException("Flug nicht vorhanden: "+FL_ID);
 						
-			long nFreiePlaetze = Convert.ToInt32(ds.Tables[0].Rows[0]["FL_FreiePlaetze"]);
+			// The seat of a booking deleted above is free again.
+			long nFreiePlaetze = Convert.ToInt32(ds.Tables[0].Rows[0]["FL_FreiePlaetze"]) + ret;
 
 			if (nFreiePlaetze == 0)
 				throw new ApplicationException("Keine Plätze vorhanden für Flug " + FL_ID);

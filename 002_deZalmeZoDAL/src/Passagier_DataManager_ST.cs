@@ -18,16 +18,17 @@ namespace de.ZalmeZo.DAL
 
 		/// <summary>
 		/// Complete runs only when Buche returns normally; a scope disposed without it rolls back
-		/// both writes.
+		/// both writes. The using block disposes the scope when Buche throws, too.
 		/// </summary>
 		public long Buchung(long PS_ID, long FL_ID)
 		{
-			TransactionScope ts = new TransactionScope();
-			long freiePlaetze = 0;
-			freiePlaetze = Buche(PS_ID, FL_ID);
-			ts.Complete();
-			ts.Dispose();
-			return freiePlaetze;
+			using (TransactionScope ts = new TransactionScope())
+			{
+				long freiePlaetze = 0;
+				freiePlaetze = Buche(PS_ID, FL_ID);
+				ts.Complete();
+				return freiePlaetze;
+			}
 		}
 
 		/// <summary>

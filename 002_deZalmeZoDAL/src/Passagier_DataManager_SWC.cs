@@ -54,12 +54,32 @@ namespace de.ZalmeZo.DAL
 			}	
 		}
 
+		/// <summary>
+		/// Like Buchung, all flights in one COM+ service domain with a required transaction: one
+		/// failure aborts it and so undoes every booking made earlier in the loop.
+		/// </summary>
 		[AutoComplete]
 		public void MehrfachBuchung(long PS_ID, long[] FL_IDs) 
 		{
-			foreach (long FL_ID in FL_IDs) 
+			ServiceConfig cfg = new ServiceConfig();
+			cfg.Transaction = TransactionOption.Required;
+			ServiceDomain.Enter(cfg);
+			try 
 			{
-				Buche(PS_ID, FL_ID);
+				foreach (long FL_ID in FL_IDs) 
+				{
+					Buche(PS_ID, FL_ID);
+				}
+				ContextUtil.SetComplete();
+			} 
+			catch 
+			{
+				ContextUtil.SetAbort();
+				throw;
+			}
+			finally
+			{
+				ServiceDomain.Leave();
 			}
 		}
 		
