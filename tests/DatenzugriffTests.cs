@@ -82,13 +82,30 @@ namespace BrivaTo.Tests
 		}
 
 		[Fact]
+		public void DBUtil_teilt_seine_Verbindung_zwischen_Threads()
+		{
+			System.Threading.Tasks.Parallel.For(0, 200, i =>
+			{
+				if (i % 2 == 0)
+					Assert.Equal(15, DBUtil.GetDataSet("select * from Fl_Fluege where FL_Abflugort = 'Berlin'").Tables[0].Rows.Count);
+				else
+					Assert.Equal(15, FlugBLManager.HoleAlle("Rom").Count);
+			});
+		}
+
+		[Fact]
 		public void SQLUtil_fuehrt_jeden_Aufruf_direkt_aus()
 		{
+			IDbConnection verbindung;
 			using (var dr = SQLUtil.GetReader("select Fl_Zielort from Fl_Fluege where Fl_FlugNr = 101"))
 			{
 				Assert.True(dr.Read());
 				Assert.Equal("Frankfurt", dr.GetString(0));
+				// The reader's own connection, which the caller cannot reach otherwise.
+				verbindung = (IDbConnection)dr.GetType().GetProperty("Connection",
+					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dr, null);
 			}
+			Assert.Equal(ConnectionState.Closed, verbindung.State);
 			Assert.Equal(15, SQLUtil.GetDataSet("select * from Fl_Fluege where FL_Abflugort = 'Rom'").Tables[0].Rows.Count);
 			Assert.Equal(15, SQLUtil.GetDataTable("select * from Fl_Fluege where Fl_Zielort = 'Rom'").Rows.Count);
 			Assert.Equal(16, SQLUtil.GetColumn("select distinct FL_Abflugort from Fl_Fluege").Length);

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace de.ZentaVia.DALUtil
 {
@@ -38,7 +39,9 @@ namespace de.ZentaVia.DALUtil
 
         /// <summary>
         /// One connection shared by every caller in the process. Methods that close it leave it
-        /// reusable, because GetConnection reopens it when it is closed.
+        /// reusable, because GetConnection reopens it when it is closed. The methods that use it
+        /// are synchronized on the DBUtil type, so one thread at a time creates, runs and closes
+        /// it.
         /// </summary>
         internal static DbConnection AktiveConnection = null;
 
@@ -52,6 +55,7 @@ namespace de.ZentaVia.DALUtil
         /// Later calls return the existing connection even if they pass a different string or
         /// SetDatabase has since changed provider.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static DbConnection GetConnection(string CONNECTIONSTRING)
         {
             if (AktiveConnection == null)
@@ -113,6 +117,7 @@ namespace de.ZentaVia.DALUtil
         /// <summary>
         /// The reader keeps the shared connection busy until the caller closes it.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static DbDataReader GetReader(string SQL)
         {
             return GetCommand(SQL, GetConnection()).ExecuteReader();
@@ -138,6 +143,7 @@ namespace de.ZentaVia.DALUtil
         /// Fill runs on an already open connection and leaves it open, so the explicit Close is
         /// what releases it afterwards.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static DataSet GetDataSet(string SQL)
         {
             DbConnection conn = GetConnection();
@@ -193,6 +199,7 @@ namespace de.ZentaVia.DALUtil
 
 
         #region Execute
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static long Execute(string SQL)
         {
             DbConnection conn = GetConnection();
@@ -233,6 +240,7 @@ namespace de.ZentaVia.DALUtil
 
         #region UpdateDS
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void UpdateDS(DataSet ds, string SQL)
         {
             DbDataAdapter adapter = GetAdapter(SQL, GetConnection());
@@ -252,6 +260,7 @@ namespace de.ZentaVia.DALUtil
         /// Expects a query that yields a single number. A null result converts to 0, and DBNull
         /// makes Convert throw.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static long Count(string SQL)
         {
             DbCommand command = GetCommand(SQL, GetConnection());

@@ -11,8 +11,8 @@ namespace de.ZentaVia.DALUtil
     {
         #region GetReader
         /// <summary>
-        /// The connection opened here stays open while the reader is in use, and only closes when
-        /// the caller closes the reader's connection.
+        /// The connection opened here stays open while the reader is in use, and closes when the
+        /// caller closes the reader.
         /// </summary>
         public static SqlDataReader GetReader(string SQL)
         {
@@ -20,7 +20,7 @@ namespace de.ZentaVia.DALUtil
             conn.Open();
             SqlCommand cmd = conn.CreateCommand();
             cmd.CommandText = SQL;
-            SqlDataReader rdr = cmd.ExecuteReader();
+            SqlDataReader rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
             return rdr;
         }
         #endregion GetReader
@@ -67,16 +67,17 @@ namespace de.ZentaVia.DALUtil
         {
             // Every call opens its own connection from CONN_MSSQL, independent of the shared
             // connection and provider in DBUtil.
-            SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL);
-            conn.Open();
-            SqlCommand command = new SqlCommand(SQL, conn);
-
-            SqlDataAdapter adapter = new SqlDataAdapter(command);
-  
             DataSet ds = new DataSet();
+            using (SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL))
+            {
+                conn.Open();
+                SqlCommand command = new SqlCommand(SQL, conn);
 
-            adapter.Fill(ds); 
-            conn.Close();
+                SqlDataAdapter adapter = new SqlDataAdapter(command);
+
+                adapter.Fill(ds); 
+                conn.Close();
+            }
            
             // Throws when the query returns no result set, so GetDataSet never returns an empty
             // DataSet.
@@ -96,16 +97,18 @@ namespace de.ZentaVia.DALUtil
         /// <returns>Number of records affected</returns> 
         public static long Execute(string SQL)
         {
-            SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL);
-            conn.Open();
-            SqlCommand cmd = conn.CreateCommand();
-            cmd.CommandText = SQL;
+            using (SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL))
+            {
+                conn.Open();
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandText = SQL;
 
-            long i = cmd.ExecuteNonQuery();
+                long i = cmd.ExecuteNonQuery();
 
-            conn.Close();
+                conn.Close();
 
-            return i;
+                return i;
+            }
         }
         #endregion
 
@@ -117,15 +120,17 @@ namespace de.ZentaVia.DALUtil
         /// <param name="sql">SQL query</param>
         public static void UpdateDS(DataSet ds, string sql)
         {        
-            SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand(sql, conn);
-            SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-            // The builder registers itself with the adapter, so Update generates its commands even
-            // though the variable is never read again.
-            SqlCommandBuilder cmdb = new SqlCommandBuilder(adapter);
-            adapter.Update(ds);
-            conn.Close();
+            using (SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL))
+            {
+                conn.Open();
+                SqlCommand cmd = new SqlCommand(sql, conn);
+                SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+                // The builder registers itself with the adapter, so Update generates its commands
+                // even though the variable is never read again.
+                SqlCommandBuilder cmdb = new SqlCommandBuilder(adapter);
+                adapter.Update(ds);
+                conn.Close();
+            }
         }
         #endregion
 
@@ -137,12 +142,15 @@ namespace de.ZentaVia.DALUtil
         /// <returns>'Select Count(*) ...' SQL Query 'result set'</returns>
         public static long Count(string SQL)
         {
-            SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL);
-            conn.Open();
-            SqlCommand cmd = conn.CreateCommand();
-            cmd.CommandText = SQL;
-            Object o = cmd.ExecuteScalar();
-            conn.Close();
+            Object o;
+            using (SqlConnection conn = new SqlConnection(DBConfig.CONN_MSSQL))
+            {
+                conn.Open();
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandText = SQL;
+                o = cmd.ExecuteScalar();
+                conn.Close();
+            }
             // A null scalar converts to 0. DBNull throws.
             return Convert.ToInt64(o);
         }
@@ -173,13 +181,14 @@ namespace de.ZentaVia.DALUtil
             }
             catch
             {
+                conn.Close();
                 throw new ApplicationException("Diese Datenbank unterstützt keine Query Notifications! Hinweis: SQL Server Express reicht für diese Funktion leider nicht!");
                 
             }
             Console.WriteLine("SQLUtil.Dependency: " + SQL);
-            // Executing the command registers the subscription. The reader is not read or closed,
-            // and the connection stays open.
-            cmd.ExecuteReader();
+            // Executing the command registers the subscription, which outlasts the reader and
+            // the connection closed with it.
+            cmd.ExecuteReader(CommandBehavior.CloseConnection).Close();
             return depend;
         }
         #endregion

@@ -7,7 +7,8 @@ namespace de.ZalmeZo.DAL
 {
 	/// <summary>
 	/// DBUtil calls with the values as parameters @p0, @p1, ... in the order given. They run on
-	/// DBUtil's shared connection and close it again, as DBUtil.GetDataSet and DBUtil.Execute do.
+	/// DBUtil's shared connection and close it again, as DBUtil.GetDataSet and DBUtil.Execute do,
+	/// holding the lock on the DBUtil type that those synchronized methods take.
 	/// </summary>
 	internal class DBParameter
 	{
@@ -26,27 +27,36 @@ namespace de.ZalmeZo.DAL
 
 		public static DataSet GetDataSet(string SQL, params object[] Werte)
 		{
-			DbCommand cmd = Command(SQL, Werte);
-			DataSet ds = new DataSet();
-			DBUtil.GetAdapter(cmd, cmd.Connection).Fill(ds);
-			cmd.Connection.Close();
-			return ds;
+			lock (typeof(DBUtil))
+			{
+				DbCommand cmd = Command(SQL, Werte);
+				DataSet ds = new DataSet();
+				DBUtil.GetAdapter(cmd, cmd.Connection).Fill(ds);
+				cmd.Connection.Close();
+				return ds;
+			}
 		}
 
 		public static long Execute(string SQL, params object[] Werte)
 		{
-			DbCommand cmd = Command(SQL, Werte);
-			long i = cmd.ExecuteNonQuery();
-			cmd.Connection.Close();
-			return i;
+			lock (typeof(DBUtil))
+			{
+				DbCommand cmd = Command(SQL, Werte);
+				long i = cmd.ExecuteNonQuery();
+				cmd.Connection.Close();
+				return i;
+			}
 		}
 
 		public static int Count(string SQL, params object[] Werte)
 		{
-			DbCommand cmd = Command(SQL, Werte);
-			object o = cmd.ExecuteScalar();
-			cmd.Connection.Close();
-			return Convert.ToInt32(o);
+			lock (typeof(DBUtil))
+			{
+				DbCommand cmd = Command(SQL, Werte);
+				object o = cmd.ExecuteScalar();
+				cmd.Connection.Close();
+				return Convert.ToInt32(o);
+			}
 		}
 	}
 }

@@ -45,8 +45,11 @@ namespace de.ZalmeZo.DAL
 		/// </summary>
 		public static void Update(DataSet ds)
 		{
-			DBUtil.UpdateDS(ds, SQL_ALLE);
-			DBUtil.GetConnection().Close();
+			lock (typeof(DBUtil))
+			{
+				DBUtil.UpdateDS(ds, SQL_ALLE);
+				DBUtil.GetConnection().Close();
+			}
 		}
 
 		public static void Update(string FL_Abflugort, string FL_ZielOrt, long FL_Plaetze, long FL_FlugNr)
