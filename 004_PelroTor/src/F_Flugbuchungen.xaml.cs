@@ -68,10 +68,19 @@ namespace PelroTor
             Int64 passID = 0;
             
             // Text that is not a whole number in Int64 range leaves the name and list unchanged,
-            // without any message.
+            // without any message; so does a number without a passenger, with a message.
             if (Int64.TryParse(this.C_PID.Text, out passID))
             {
-                Passagier pass = Passagier_BLManager.HolePassagier(passID);
+                Passagier pass;
+                try
+                {
+                    pass = Passagier_BLManager.HolePassagier(passID);
+                }
+                catch (IndexOutOfRangeException)
+                {
+                    MessageBox.Show("Passagier nicht gefunden: " + passID);
+                    return;
+                }
                 this.C_PName.Text = pass.GanzerName;
                 
                 this.bb = Buchung_BLManager.HoleBuchungenFuerPassagier(passID);
@@ -127,6 +136,8 @@ namespace PelroTor
 
             // Aktuell selektiertes Element holen
             Buchung b = (Buchung)cv.CurrentItem;
+            // Ctrl+right-click deselects the item, and with it the current item goes.
+            if (b == null) return;
 
             MessageBox.Show("Buchungscode: " + b.Buchungscode.ToString());
         }
@@ -136,8 +147,7 @@ namespace PelroTor
         }
 
         /// <summary>
-        /// Uses the same current-item rule as the details view; the list is not reloaded
-        /// afterwards.
+        /// Uses the same current-item rule as the details view; the list is reloaded afterwards.
         /// </summary>
         private void C_Storno_Click(object sender, RoutedEventArgs e)
         {
@@ -146,9 +156,11 @@ namespace PelroTor
 
             // Aktuell selektiertes Element holen
             Buchung b = (Buchung)cv.CurrentItem;
+            if (b == null) return;
 
             Buchung_BLManager.BuchungenLoeschen(b.Buchungscode);
             MessageBox.Show("Flug wurde storniert: " + b.Buchungscode.ToString());            
+            GetData();
         }
     }
 }
