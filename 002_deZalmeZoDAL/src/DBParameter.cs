@@ -25,38 +25,38 @@ namespace de.ZalmeZo.DAL
 			return cmd;
 		}
 
-		public static DataSet GetDataSet(string SQL, params object[] Werte)
+		/// <summary>
+		/// Runs Aufruf on the command under the lock and closes the shared connection afterwards.
+		/// </summary>
+		private static T Ausfuehren<T>(string SQL, object[] Werte, Func<DbCommand, T> Aufruf)
 		{
 			lock (typeof(DBUtil))
 			{
 				DbCommand cmd = Command(SQL, Werte);
+				T ergebnis = Aufruf(cmd);
+				cmd.Connection.Close();
+				return ergebnis;
+			}
+		}
+
+		public static DataSet GetDataSet(string SQL, params object[] Werte)
+		{
+			return Ausfuehren(SQL, Werte, cmd =>
+			{
 				DataSet ds = new DataSet();
 				DBUtil.GetAdapter(cmd, cmd.Connection).Fill(ds);
-				cmd.Connection.Close();
 				return ds;
-			}
+			});
 		}
 
 		public static long Execute(string SQL, params object[] Werte)
 		{
-			lock (typeof(DBUtil))
-			{
-				DbCommand cmd = Command(SQL, Werte);
-				long i = cmd.ExecuteNonQuery();
-				cmd.Connection.Close();
-				return i;
-			}
+			return Ausfuehren(SQL, Werte, cmd => (long)cmd.ExecuteNonQuery());
 		}
 
 		public static int Count(string SQL, params object[] Werte)
 		{
-			lock (typeof(DBUtil))
-			{
-				DbCommand cmd = Command(SQL, Werte);
-				object o = cmd.ExecuteScalar();
-				cmd.Connection.Close();
-				return Convert.ToInt32(o);
-			}
+			return Ausfuehren(SQL, Werte, cmd => Convert.ToInt32(cmd.ExecuteScalar()));
 		}
 	}
 }
