@@ -16,7 +16,7 @@ namespace PelroTor
     public partial class F_Flugbuchung : Window
     {
         // Variablen und Properties -------------------------------////////////		
-        private BuchungsMenge bb;
+        private BuchungsMenge buchungen;
 
         /// <summary>
         /// Dependency-Property (i.Gegs.z.WPF-Property)
@@ -83,10 +83,10 @@ namespace PelroTor
                 }
                 this.C_PName.Text = pass.GanzerName;
                 
-                this.bb = Buchung_BLManager.HoleBuchungenFuerPassagier(passID);
+                this.buchungen = Buchung_BLManager.HoleBuchungenFuerPassagier(passID);
                 // The ListBox binds ItemsSource to its DataContext, so setting it here fills the
                 // list with this collection.
-                this.C_Fluege.DataContext = bb;
+                this.C_Fluege.DataContext = buchungen;
             }
         }
 
@@ -126,13 +126,13 @@ namespace PelroTor
         }
 
         /// <summary>
-        /// Reads the current item of the default view of bb; the ListBox synchronises it with the
-        /// selection, so this is the booking selected in the list.
+        /// Reads the current item of the default view of buchungen; the ListBox synchronises it with
+        /// the selection, so this is the booking selected in the list.
         /// </summary>
         private void C_Details_Click(object sender, RoutedEventArgs e)
         {
             // Collection holen
-            System.ComponentModel.ICollectionView cv = System.Windows.Data.CollectionViewSource.GetDefaultView(this.bb);
+            System.ComponentModel.ICollectionView cv = System.Windows.Data.CollectionViewSource.GetDefaultView(this.buchungen);
 
             // Aktuell selektiertes Element holen
             Buchung b = (Buchung)cv.CurrentItem;
@@ -152,7 +152,7 @@ namespace PelroTor
         private void C_Storno_Click(object sender, RoutedEventArgs e)
         {
             // Collection holen
-            System.ComponentModel.ICollectionView cv = System.Windows.Data.CollectionViewSource.GetDefaultView(this.bb);
+            System.ComponentModel.ICollectionView cv = System.Windows.Data.CollectionViewSource.GetDefaultView(this.buchungen);
 
             // Aktuell selektiertes Element holen
             Buchung b = (Buchung)cv.CurrentItem;

@@ -17,10 +17,10 @@ namespace de.ZalmeZo.PassagierSystem
 		{
 			// An empty list renders as "keine" instead of an empty string.
 			if (Count == 0) return "keine";
-			string sESgibtKeineAmBesten= "";
+			string sBuchungen= "";
 			foreach( Buchung b in this) // jetzt vereinfachtes C#-Konstrukt für foreach
-				sESgibtKeineAmBesten+= b.Buchungscode + ": von " + b.Abflugort + " nach " + b.Zielort + "\n";
-			return sESgibtKeineAmBesten;
+				sBuchungen+= b.Buchungscode + ": von " + b.Abflugort + " nach " + b.Zielort + "\n";
+			return sBuchungen;
 		}		//toString
 	}		//class BuchungsMenge
 }		//namespace de.ZalmeZo.PassagierSystem

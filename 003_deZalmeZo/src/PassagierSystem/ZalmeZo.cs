@@ -56,8 +56,8 @@ namespace de.ZalmeZo.PassagierSystem
 
 		#region Events an die Ereignisdelegate ketten (chain)
 		//	was tun wir beim Einchecken. Ganz einfach (hier): Rauf auf die Waage...
-		static CheckInStartHandler b= null;
-		static CheckInEndeHandler c= null;
+		static CheckInStartHandler _CheckInStart= null;
+		static CheckInEndeHandler _CheckInEnde= null;
 		// Event: public Event-Delegatentyp Eventname { add {} remove {} }
 		// für die Technikfreaks: die Methoden add und remove werden einfach zusammengebunden
 
@@ -68,12 +68,12 @@ namespace de.ZalmeZo.PassagierSystem
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				b+= value;
+				_CheckInStart+= value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				b-= value;
+				_CheckInStart-= value;
 			}
 		}		//CheckInStart
 
@@ -82,12 +82,12 @@ namespace de.ZalmeZo.PassagierSystem
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				c+= value;
+				_CheckInEnde+= value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				c-= value;
+				_CheckInEnde-= value;
 			}
 		}		//CheckInEnde
 		#endregion
@@ -135,9 +135,9 @@ namespace de.ZalmeZo.PassagierSystem
 		/// </summary>
 		public Flug CheckIn( long Flugnummer )
 		{
-			if( b != null )
+			if( _CheckInStart != null )
 			{
-				b( this );			// Ereignisdelegat-Instanz-Variable mit Parameter(n) aufrufen!!!!
+				_CheckInStart( this );			// Ereignisdelegat-Instanz-Variable mit Parameter(n) aufrufen!!!!
 			}
 
 			// Throws KeyNotFoundException if the flight is missing from the static registry,
@@ -156,9 +156,9 @@ namespace de.ZalmeZo.PassagierSystem
 
 			Thread.Sleep(500);
 
-			if( c != null )
+			if( _CheckInEnde != null )
 			{
-				c( this );			// Ereignisdelegat-Instanz-Variable mit Parameter(n) aufrufen!!!!
+				_CheckInEnde( this );			// Ereignisdelegat-Instanz-Variable mit Parameter(n) aufrufen!!!!
 			}
 			return (Fluege [Flugnummer]);
 		}		// CheckIn public 
