@@ -40,7 +40,7 @@ namespace de.ZalmeZo.DAL
 		public static void Insert (string FL_Abflugort, string FL_ZielOrt, bool FL_NichtRaucherFlug, 
 			long FL_Plaetze, DateTime FL_EingerichtetAm, int FL_FlugNr) 
 		{
-			string conn="Insert into Fl_Fluege (Fl_Flugnr, FL_Abflugort, Fl_Zielort, "
+			string sql="Insert into Fl_Fluege (Fl_Flugnr, FL_Abflugort, Fl_Zielort, "
 				+"Fl_Plaetze, Fl_NichtraucherFlug) "
 				+"Values ("
 				+FL_FlugNr + ",'"
@@ -48,7 +48,7 @@ namespace de.ZalmeZo.DAL
 				+SqlText(FL_ZielOrt) +"', "
 				+FL_Plaetze +", '"
 				+FL_NichtRaucherFlug+ "')";
-			SQLUtil.Execute(conn);
+			SQLUtil.Execute(sql);
 		}
 
 		/// <summary>
@@ -60,33 +60,33 @@ namespace de.ZalmeZo.DAL
 		{
 			try 
 			{
-				string conn = "Insert into PE_Person "
+				string sql = "Insert into PE_Person "
 					+"(PE_PersonalausweisNr, PE_Vorname, PE_Name, PE_Land) "
 					+"Values (" + Personalausweisnummer 
 					+ ",'" + SqlText(Vorname)
 					+ "', '" + SqlText(Nachname)
 					+ "', '" + SqlText(Land) + "')"; 
-				SQLUtil.Execute(conn);
+				SQLUtil.Execute(sql);
 			}
 			catch (Exception) 
 			{
 			}
 
-			string conn2 = "Insert into PS_Passagier "
+			string sql2 = "Insert into PS_Passagier "
 				+"(PS_PE_Personalausweisnummer, PS_Kundenstatus, PS_KundenstatusSeit) "
 				+"Values (" + Personalausweisnummer 
 				+ "," + Kundenstatus
 				+ ",'" + KundenstatusSeit.ToString(new System.Globalization.CultureInfo("en-us"))
 				+ "')"; 
-			SQLUtil.Execute(conn2);
+			SQLUtil.Execute(sql2);
 		}
 		
 
 		public static long HolePassagierNummer(string Vorname, string Nachname)
 		{
-			string conn = "Select PS_ID from AllePassagiere where PE_Vorname='" + SqlText(Vorname) + "' and PE_Name = '" 
+			string sql = "Select PS_ID from AllePassagiere where PE_Vorname='" + SqlText(Vorname) + "' and PE_Name = '" 
 				+ SqlText(Nachname) + "'";
-			DataSet ds=SQLUtil.GetDataSet(conn);
+			DataSet ds=SQLUtil.GetDataSet(sql);
 			// 0 means no match. When several passengers share the name, the first row returned is
 			// used.
 			if (ds.Tables[0].Rows.Count == 0) return 0;
@@ -132,15 +132,15 @@ namespace de.ZalmeZo.DAL
 			string buchungsKey=FL_ID.ToString()+tmpKey;
 			long buchungscode = Convert.ToInt64(buchungsKey);
 			// Falls noch vorhanden
-			string connDel="delete from GF_GebuchteFluege where GF_FL_FlugNr="+FL_ID+" and GF_PS_ID= "+PS_ID;
-			long ret=SQLUtil.Execute(connDel);
+			string sqlDel="delete from GF_GebuchteFluege where GF_FL_FlugNr="+FL_ID+" and GF_PS_ID= "+PS_ID;
+			long ret=SQLUtil.Execute(sqlDel);
 			// Buchen
-			string connSel ="Select * From FL_Fluege where FL_Flugnr="
+			string sqlSel ="Select * From FL_Fluege where FL_Flugnr="
 				+FL_ID;
-			string connIns="INSERT INTO GF_GebuchteFluege " 
+			string sqlIns="INSERT INTO GF_GebuchteFluege " 
 				+ "([GF_PS_ID], [GF_FL_FlugNr], [GF_Preis], [GF_Klasse], [GF_Buchungscode]) "
 				+ "VALUES (" + PS_ID+ "," + FL_ID + ", 0, 'F'," + buchungsKey + ")";
-			DataSet ds=DBUtil.GetDataSet(connSel);
+			DataSet ds=DBUtil.GetDataSet(sqlSel);
 			
 			if (ds.Tables[0].Rows.Count == 0)
 				throw new ApplicationException("Flug nicht vorhanden: "+FL_ID);
@@ -156,7 +156,7 @@ namespace de.ZalmeZo.DAL
 
 			try 
 			{
-				DBUtil.UpdateDS(ds, connSel);
+				DBUtil.UpdateDS(ds, sqlSel);
 			} 
 			catch (Exception ex2) 
 			{
@@ -165,7 +165,7 @@ namespace de.ZalmeZo.DAL
 
 			try 
 			{
-				DBUtil.Execute(connIns);
+				DBUtil.Execute(sqlIns);
 			} 
 			catch (Exception ex) 
 			{
@@ -179,14 +179,14 @@ namespace de.ZalmeZo.DAL
 		[AutoComplete]
 		public long AlleBuchungenLoeschen(long PS_ID) 
 		{
-			string conn = "Delete from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
-			return SQLUtil.Execute(conn);		
+			string sql = "Delete from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
+			return SQLUtil.Execute(sql);		
 		}
 
 		public SqlDataReader AlleBuchungen(long PS_ID)
 		{	
-			string conn = "Select * from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
-			return SQLUtil.GetReader(conn);
+			string sql = "Select * from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
+			return SQLUtil.GetReader(sql);
 		}
 	}
 }

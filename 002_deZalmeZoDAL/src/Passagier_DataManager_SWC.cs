@@ -90,12 +90,12 @@ namespace de.ZalmeZo.DAL
 		private long Buche(long PS_ID, long FL_ID) 
 		{			
 			// Buchen
-			string connSel ="Select * From FL_Fluege where FL_Flugnr="
+			string sqlSel ="Select * From FL_Fluege where FL_Flugnr="
 				+FL_ID;
-			string connIns="INSERT INTO GF_GebuchteFluege " 
+			string sqlIns="INSERT INTO GF_GebuchteFluege " 
 				+ "([GF_PS_ID], [GF_FL_FlugNr], [GF_Preis], [GF_Klasse]) "
 				+ "VALUES (" + PS_ID+ "," + FL_ID + ", 0, 'F')";
-			DataSet ds=DBUtil.GetDataSet(connSel);
+			DataSet ds=DBUtil.GetDataSet(sqlSel);
 			
 			if (ds.Tables[0].Rows.Count == 0)
 				throw new ApplicationException("Flug nicht vorhanden: "+FL_ID);
@@ -111,7 +111,7 @@ namespace de.ZalmeZo.DAL
 
 			try 
 			{
-				DBUtil.UpdateDS(ds, connSel);
+				DBUtil.UpdateDS(ds, sqlSel);
 			} 
 			catch 
 			{
@@ -120,7 +120,7 @@ namespace de.ZalmeZo.DAL
 
 			try 
 			{
-				DBUtil.Execute(connIns);
+				DBUtil.Execute(sqlIns);
 			} 
 			catch (Exception ex) 
 			{
@@ -133,14 +133,14 @@ namespace de.ZalmeZo.DAL
 		[AutoComplete]
 		public long AlleBuchungenLoeschen(long PS_ID) 
 		{
-			string conn = "Delete from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
-			return SQLUtil.Execute(conn);		
+			string sql = "Delete from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
+			return SQLUtil.Execute(sql);		
 		}
 
 		public SqlDataReader AlleBuchungen(long PS_ID)
 		{	
-			string conn = "Select * from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
-			return SQLUtil.GetReader(conn);
+			string sql = "Select * from GF_GebuchteFluege where GF_PS_ID = " + PS_ID;
+			return SQLUtil.GetReader(sql);
 		}
 
 	}
