@@ -270,7 +270,7 @@ namespace de.ZentaVia.DALUtil
         #endregion
 
 
-        #region NoURG
+        #region GetValue
         /// <summary>
         /// The value of column Spalte in the reader's current row; null for DBNull.
         /// </summary>
