@@ -22,7 +22,7 @@ namespace PelroTor
         /// Dependency-Property (i.Gegs.z.WPF-Property)
         /// </summary>
         public static readonly DependencyProperty ZaehlerProperty =
-            DependencyProperty.Register("Counter", typeof(int), 
+            DependencyProperty.Register("Zaehler", typeof(int), 
                 typeof(F_Flugbuchung),
                 new PropertyMetadata(0));
 
