@@ -19,7 +19,7 @@ namespace de.ZalmeZo.DAL
 			// One random value from 0 to 249 is drawn and set on every flight alike, not per
 			// flight.
 			long ret=SQLUtil.Execute("UPDATE Fl_Fluege SET FL_FreiePlaetze = " +
-				Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(250)));	
+				new System.Random(System.DateTime.Now.Millisecond).Next(250));	
 			Console.WriteLine("Rows Affected: "+ret);
 			
 		}
@@ -70,7 +70,7 @@ namespace de.ZalmeZo.DAL
 				{
 					// Random is seeded from the current millisecond, so calls within the same
 					// millisecond give the same offset, up to 4999 minutes.
-					DateTime statusSeit =DateTime.Now.AddMinutes(Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(5000)));
+					DateTime statusSeit =DateTime.Now.AddMinutes(new System.Random(System.DateTime.Now.Millisecond).Next(5000));
 					Passagier_DataManager.Anlegen(nr, vorname, nachname, "DE", 1, statusSeit);
 					Console.WriteLine (nr+": "+ vorname+ " "+ nachname);
 					nr++;
@@ -103,9 +103,9 @@ namespace de.ZalmeZo.DAL
 						if (ort1 != ort2) 
 						{
 							// Flug anlegen
-							DateTime eingerichtetAm =DateTime.Now.AddMinutes(Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(5000)));
+							DateTime eingerichtetAm =DateTime.Now.AddMinutes(new System.Random(System.DateTime.Now.Millisecond).Next(5000));
 							Flug_DataManager.Insert(ort1, ort2, true, 250, 
-								Convert.ToInt32(new System.Random(System.DateTime.Now.Millisecond).Next(200)),
+								new System.Random(System.DateTime.Now.Millisecond).Next(200),
 								eingerichtetAm,
 								DateTime.Now,
 								flugnr);

@@ -204,7 +204,7 @@ namespace de.ZalmeZo.PassagierSystem
 		public long Buchen(long[] Flugnummern)
 		{
 			Buchung b= new Buchung(Flugnummern, PID);
-			DAL.Passagier_DataManager_ST.MehrfachBuchung(b.Buchungscode, (long) PID, Flugnummern);
+			DAL.Passagier_DataManager_ST.MehrfachBuchung(b.Buchungscode, PID, Flugnummern);
 			return b.Buchungscode;
 		}		// Der "Buchungswunsch"
 		
