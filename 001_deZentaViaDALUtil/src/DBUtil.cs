@@ -131,9 +131,7 @@ namespace de.ZentaVia.DALUtil
         public static DbCommandBuilder GetCommandBuilder()
         {
             DbProviderFactory factory = DbProviderFactories.GetFactory(DBConfig.CurrentProvider);
-            DbCommandBuilder builder = factory.CreateCommandBuilder();
-
-            return builder;
+            return factory.CreateCommandBuilder();
         }
         #endregion
 
@@ -219,11 +217,7 @@ namespace de.ZentaVia.DALUtil
         /// </summary>
         public static long ClearTable(string table)
         {
-            string SQLDelete;
-
-            SQLDelete = "delete from " + QuoteName(table);
-
-            return Execute(SQLDelete);
+            return Execute("delete from " + QuoteName(table));
         }
 
         internal static string QuoteName(string name)
@@ -264,8 +258,7 @@ namespace de.ZentaVia.DALUtil
         public static long Count(string SQL)
         {
             DbCommand command = GetCommand(SQL, GetConnection());
-            Object o = command.ExecuteScalar();
-            return Convert.ToInt64(o);
+            return Convert.ToInt64(command.ExecuteScalar());
         }
         #endregion
 

@@ -20,8 +20,7 @@ namespace de.ZentaVia.DALUtil
             conn.Open();
             SqlCommand cmd = conn.CreateCommand();
             cmd.CommandText = SQL;
-            SqlDataReader rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-            return rdr;
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
         #endregion GetReader
 

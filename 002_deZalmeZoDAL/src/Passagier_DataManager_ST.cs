@@ -24,8 +24,7 @@ namespace de.ZalmeZo.DAL
 		{
 			using (TransactionScope ts = new TransactionScope())
 			{
-				long freiePlaetze = 0;
-				freiePlaetze = Buche(PS_ID, FL_ID);
+				long freiePlaetze = Buche(PS_ID, FL_ID);
 				ts.Complete();
 				return freiePlaetze;
 			}
@@ -79,8 +78,7 @@ namespace de.ZalmeZo.DAL
 		{
 			using (TransactionScope ts = new TransactionScope())
 			{
-				long freiePlaetze = 0;
-				freiePlaetze = Buche(PS_ID, FL_ID);
+				long freiePlaetze = Buche(PS_ID, FL_ID);
 				ts.Complete();
 				return freiePlaetze;
 			}

@@ -33,10 +33,9 @@ namespace de.ZalmeZo.DAL
 				cfg.Transaction = TransactionOption.Required;
 				ServiceDomain.Enter(cfg);
 
-				long freiePlaetze = 0;
 				try 
 				{
-					freiePlaetze = Buche(PS_ID, FL_ID);
+					long freiePlaetze = Buche(PS_ID, FL_ID);
 					ContextUtil.SetComplete();
 					return freiePlaetze;
 				} 

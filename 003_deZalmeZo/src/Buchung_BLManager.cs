@@ -53,31 +53,22 @@ namespace de.ZalmeZo
         /// Löscht ALLE Buchungen einen Passagiers
         /// </summary>
         public static long AlleBuchungenLoeschenFuerPassagier(long PassagierID) {
-            long AnzahlBuchungenGeloescht;
             // The count comes from the data layer and is returned unchanged.
-            AnzahlBuchungenGeloescht = Passagier_DataManager_ST.AlleBuchungenLoeschen(PassagierID);
-            // Rückgabe gelöschter Flüge
-            return AnzahlBuchungenGeloescht;
+            return Passagier_DataManager_ST.AlleBuchungenLoeschen(PassagierID);
         }
         /// <summary>
         /// Löscht ALLE Buchungen
         /// </summary>
         public static long AlleBuchungenLoeschen() {
-            long AnzahlBuchungenGeloescht;
             // Removes the bookings of every passenger, not of one.
-            AnzahlBuchungenGeloescht = Passagier_DataManager_ST.AlleBuchungenLoeschen();
-            // Rückgabe gelöschter Flüge
-            return AnzahlBuchungenGeloescht;
+            return Passagier_DataManager_ST.AlleBuchungenLoeschen();
         }
         /// <summary>
         /// Löscht eine einzelne Buchung
         /// </summary>
         public static long BuchungenLoeschen(long BuchungsCode) {
-            long AnzahlBuchungenGeloescht;
             // Löschvorgang auf DB
-            AnzahlBuchungenGeloescht = Passagier_DataManager_ST.BuchungenLoeschen(BuchungsCode);
-            // Rückgabe gelöschter Flüge
-            return AnzahlBuchungenGeloescht;
+            return Passagier_DataManager_ST.BuchungenLoeschen(BuchungsCode);
         }
         #endregion
 

@@ -50,7 +50,6 @@ namespace  de.ZalmeZo
             // in diesem Fall würde Prevalenz in der BL platziert werden 
             DataTable dt = Flug_DataManager.AlleFluege_DS(Abflugort).Tables[0];
             List<string> ls = new List<string>();
-            string[] result = new string[dt.Rows.Count];
 
             // Each destination is kept once, in the order it first appears. The comparison is case
             // sensitive, and a database null becomes an empty string.
@@ -167,8 +166,7 @@ namespace  de.ZalmeZo
             // A zero or negative number returns null without querying the database.
             if (FlugNr <= 0) return null;
             DataRow dr = new Flug_DataManager().GetFlug(FlugNr);
-            Flug f_rueck = ORM_Flug.MapRow(dr);
-            return f_rueck;
+            return ORM_Flug.MapRow(dr);
         }
 
         #region Crud

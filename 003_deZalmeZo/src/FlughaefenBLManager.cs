@@ -30,7 +30,6 @@ namespace de.ZalmeZo
             // Each destination is kept once, in the order it first appears, and the comparison is
             // case sensitive.
             List<string> ls = new List<string>();
-            string[] result = new string[dt.Rows.Count];
 
             for (int i = 0; i < dt.Rows.Count; i++) {
                 string zielort = dt.Rows[i]["Fl_Zielort"].ToString();

@@ -184,16 +184,14 @@ namespace de.ZalmeZo.PassagierSystem
 		public long Buchen( long Flugnummer )
 		{
 			// eine Buchung wird erzeugt und übergibt den Code, der in der Datenbank mit vollständigen Informationen hinterlegt wird.
-			long I= Buchung_BLManager.Buchen( PID, Flugnummer).Buchungscode;
-			return I;
+			return Buchung_BLManager.Buchen( PID, Flugnummer).Buchungscode;
 		}		//Buchen
 
 		public Buchung Buchen(Flug flug)
 		{
 			// Booking the same flight twice makes Add throw before any Buchung is created.
 			this.Fluege.Add(flug.FlugNr, flug);
-			Buchung b= new Buchung(flug, this);
-			return b;
+			return new Buchung(flug, this);
 		}		// Buchung
 
 
@@ -220,8 +218,7 @@ namespace de.ZalmeZo.PassagierSystem
 		{
 			// Es ist leicht einzusehen, daß die Datenverwaltungen (DAL) in der Regel strukturausgerichtet klassifiziert wird. 
 			//und dies muß es sogar auch sein, weil die RDBS nachwievor alle Daten auf Tabellen mappt. Diese Tabellenstrukturierung ist jedoch variabel.
-			long I= DAL.Passagier_DataManager_ST.AlleBuchungenLoeschen(PID);
-			return I;
+			return DAL.Passagier_DataManager_ST.AlleBuchungenLoeschen(PID);
 		}		// Buchung Loeschen
 		
 		/// <summary>
