@@ -96,8 +96,6 @@ namespace de.ZalmeZo
 			// skipped.
 			if (this.Status==ObjektStatus.alt)
 				FlugBLManager.SpeichereFlug(this);
-			else
-				;
 		}
 		#endregion
 		
